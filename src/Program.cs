@@ -25,16 +25,16 @@ namespace CME_Part_5_Menu
             {
                 // Only "0" means Add; any other value opens the dialog in Delete mode.
                 if (args[3] == "0")
-                    Application.Run(new FileDialog(FileFolderCommandEnum.Add));
+                    Application.Run(new FileDialog((int)FileFolderCommandEnum.Add));
                 else
-                    Application.Run(new FileDialog(FileFolderCommandEnum.Delete));
+                    Application.Run(new FileDialog((int)FileFolderCommandEnum.Delete));
             }
             else
             {
                 if (args[3] == "0")
-                    Application.Run(new FolderDialog(FileFolderCommandEnum.Add));
+                    Application.Run(new FolderDialog((int)FileFolderCommandEnum.Add));
                 else
-                    Application.Run(new FolderDialog(FileFolderCommandEnum.Delete));
+                    Application.Run(new FolderDialog((int)FileFolderCommandEnum.Delete));
             }
         }
     }
