@@ -42,7 +42,7 @@ namespace Microsoft.Win32
 
         public string[] GetSubKeyNames()
         {
-            return Directory.GetDirectories(folder).Select(Path.GetFileName).OrderBy(n => n, StringComparer.OrdinalIgnoreCase).ToArray();
+            return Directory.GetDirectories(folder).Select(Path.GetFileName).ToArray();
         }
 
         /// <summary>
