@@ -8,7 +8,7 @@ namespace CME_Part_5_Menu
 {
     /// <summary>
     /// Form that collects the name, path, arguments and icon for a file shortcut and passes them to
-    /// helpermethods.add_item. Every exit path ends the whole application, not just this form.
+    /// helpermethods.add_item. Add and Cancel end the whole application, not just this form.
     /// </summary>
     public class FileDialog : Form
     {
@@ -66,9 +66,6 @@ namespace CME_Part_5_Menu
                     "File not found", 
                     MessageBoxButtons.OK, 
                     MessageBoxIcon.Error);
-                // A missing file ends the application after the message rather than returning to
-                // the form for correction.
-                Application.Exit();
                 return;
             }
 
@@ -85,7 +82,6 @@ namespace CME_Part_5_Menu
                     MessageBoxIcon.Warning);
                 if (dialogResult == DialogResult.No)
                 {
-                    Application.Exit();
                     return;
                 }
             }

@@ -7,7 +7,7 @@ namespace CME_Part_5_Menu
 {
     /// <summary>
     /// Folder counterpart of FileDialog. It has no arguments field, the path must be an existing
-    /// directory, and every exit ends the application.
+    /// directory, and Add and Cancel end the application.
     /// </summary>
     public class FolderDialog : Form
 	{
@@ -199,8 +199,6 @@ namespace CME_Part_5_Menu
                     "Folder not found",
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
-                // A missing folder ends the application without a chance to correct the path.
-                Application.Exit();
                 return;
             }
             
@@ -216,7 +214,6 @@ namespace CME_Part_5_Menu
                     MessageBoxIcon.Warning);
                 if (dialogResult == DialogResult.No)
                 {
-                    Application.Exit();
                     return;
                 }
             }

@@ -36,7 +36,8 @@ namespace CME_Part_5_Menu
             if(type=="file")
             {
                 index = name.LastIndexOf(".");
-                name = name.Substring(0, index);
+                if (index >= 0)
+                    name = name.Substring(0, index);
             }
 
             return name;
@@ -47,7 +48,8 @@ namespace CME_Part_5_Menu
 
 
         /// <summary>
-        /// Returns the extension including its dot, so "C:\\a\\setup.exe" gives ".exe".
+        /// Returns the extension including its dot, so "C:\\a\\setup.exe" gives ".exe", and "" for a
+        /// file name without a dot.
         /// </summary>
         public static string extName_extractor(string path)
         {
@@ -56,7 +58,7 @@ namespace CME_Part_5_Menu
 
 
             index = name.LastIndexOf(".");
-            name = name.Substring(index);
+            name = index >= 0 ? name.Substring(index) : "";
 
             return name;
 
@@ -65,8 +67,8 @@ namespace CME_Part_5_Menu
 
         /// <summary>
         /// Maps an extension to the class name in the default value of its HKCR key, so ".txt"
-        /// might give "txtfile". Input without a leading dot, or a key with no default value, is
-        /// returned unchanged.
+        /// might give "txtfile". Input without a leading dot, a missing key, or a key with no default
+        /// value is returned unchanged.
         /// </summary>
         public static string generate_fileExtName(string fileExt)
         {
@@ -74,10 +76,8 @@ namespace CME_Part_5_Menu
 
             if (fileExt.StartsWith("."))
             {
-                // CreateSubKey opens the key and creates it when absent, so this call needs write
-                // access to HKCR.
-                RegistryKey key = Registry.ClassesRoot.CreateSubKey(fileExt);
-                if (key.GetValue(null) != null)
+                RegistryKey key = Registry.ClassesRoot.OpenSubKey(fileExt);
+                if (key != null && key.GetValue(null) != null)
                 {
 
                     fileExtname = key.GetValue(null).ToString();
@@ -139,7 +139,7 @@ namespace CME_Part_5_Menu
                                 if (MC_key_value.StartsWith("{"))
                                 {
                                     object MC_itemValue =
-                                        Registry.ClassesRoot.OpenSubKey("CLSID\\" + MC_key_value).GetValue(null);
+                                        Registry.ClassesRoot.OpenSubKey("CLSID\\" + MC_key_value)?.GetValue(null);
 
                                     if (MC_itemValue != null)
                                     {
@@ -159,9 +159,7 @@ namespace CME_Part_5_Menu
                                 }
                             }
                         }
-                        else
                         {
-                            // Control Panel names are checked only when addToMC is false.
                             if (addToCP)
                             {
                                 //check if item added to CP is to be added with same name or not
@@ -171,7 +169,7 @@ namespace CME_Part_5_Menu
                                     if (CP_key_value.StartsWith("{"))
                                     {
                                         object CP_itemValue =
-                                            Registry.ClassesRoot.OpenSubKey("CLSID\\" + CP_key_value).GetValue(null);
+                                            Registry.ClassesRoot.OpenSubKey("CLSID\\" + CP_key_value)?.GetValue(null);
 
                                         if (CP_itemValue != null)
                                         {
@@ -225,7 +223,7 @@ namespace CME_Part_5_Menu
                                     RegistryKey iconKey = Registry.ClassesRoot.OpenSubKey(fileExtname + "\\DefaultIcon");
                                     if (iconKey != null)
                                     {
-                                        defaultIconPath = iconKey.GetValue(null).ToString();
+                                        defaultIconPath = Convert.ToString(iconKey.GetValue(null));
                                     }
 
                                 }

@@ -42,6 +42,7 @@ namespace CME_Part_5_Menu
             // A null name sets the default value; a failed create leaves key null and this throws
             // NullReferenceException.
             key.SetValue(valueToSet, value);
+            key.Close();
         }
 
         public static object read_registry_value(string registryPath, string valueToRead = "")
@@ -125,11 +126,11 @@ namespace CME_Part_5_Menu
                 string reg_path = path.Substring(0, last_slash);
                 // Searches if it contains registry
                 string[] reg_sub_keys = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(reg_path).GetSubKeyNames();
-                if (reg_sub_keys.Contains(reg_name))
+                if (reg_sub_keys.Contains(reg_name, StringComparer.OrdinalIgnoreCase))
                 {
                     // Searches if it contains key
                     string[] key_sub_keys = Registry.ClassesRoot.OpenSubKey(path).GetSubKeyNames();
-                    if (key_sub_keys.Contains(key_name))
+                    if (key_sub_keys.Contains(key_name, StringComparer.OrdinalIgnoreCase))
                     {
                         return true;
                     }
@@ -155,7 +156,7 @@ namespace CME_Part_5_Menu
                     string path = registryPath.Substring(0, last_slash);
                     // Searches if it contains registry
                     string[] key_sub_keys = Registry.ClassesRoot.OpenSubKey(path).GetSubKeyNames();
-                    if (key_sub_keys.Contains(key_name))
+                    if (key_sub_keys.Contains(key_name, StringComparer.OrdinalIgnoreCase))
                     {
                         return true;
                     }
@@ -166,8 +167,7 @@ namespace CME_Part_5_Menu
                 {
                     // Search for registry key if path is blank
                     string[] reg_sub_keys = Registry.ClassesRoot.GetSubKeyNames();
-                    // Contains is case-sensitive, although registry names are not.
-                    if (reg_sub_keys.Contains(registryPath))
+                    if (reg_sub_keys.Contains(registryPath, StringComparer.OrdinalIgnoreCase))
                     {
                         return true;
                     }

@@ -41,6 +41,7 @@ namespace CME_Part_5_Menu
             // A null name writes the key's default value; a null key from a failed create makes
             // this throw NullReferenceException.
             key.SetValue(valueToSet, value);
+            key.Close();
         }
 
         public static object read_registry_value(string registryPath, string valueToRead = "")
@@ -125,11 +126,11 @@ namespace CME_Part_5_Menu
                 string reg_path = path.Substring(0, last_slash);
                 // Searches if it contains registry
                 string[] reg_sub_keys = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(reg_path).GetSubKeyNames();
-                if (reg_sub_keys.Contains(reg_name))
+                if (reg_sub_keys.Contains(reg_name, StringComparer.OrdinalIgnoreCase))
                 {
                     // Searches if it contains key
                     string[] key_sub_keys = Registry.LocalMachine.OpenSubKey(path).GetSubKeyNames();
-                    if (key_sub_keys.Contains(key_name))
+                    if (key_sub_keys.Contains(key_name, StringComparer.OrdinalIgnoreCase))
                     {
                         return true;
                     }
@@ -156,7 +157,7 @@ namespace CME_Part_5_Menu
                     string path = registryPath.Substring(0, last_slash);
                     // Searches if it contains registry
                     string[] key_sub_keys = Registry.LocalMachine.OpenSubKey(path).GetSubKeyNames();
-                    if (key_sub_keys.Contains(key_name))
+                    if (key_sub_keys.Contains(key_name, StringComparer.OrdinalIgnoreCase))
                     {
                         return true;
                     }
@@ -167,14 +168,15 @@ namespace CME_Part_5_Menu
                 {
                     // Search for registry key if path is blank
                     string[] reg_sub_keys = Registry.LocalMachine.GetSubKeyNames();
-                    // Contains is case-sensitive here, although registry names are not, so a
-                    // differently cased path reports false.
-                    if (reg_sub_keys.Contains(registryPath))
+                    if (reg_sub_keys.Contains(registryPath, StringComparer.OrdinalIgnoreCase))
                     {
                         return true;
                     }
                     else
                         return false;
+                } catch
+                {
+                    return false;
                 }
             }
             catch

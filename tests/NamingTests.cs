@@ -11,6 +11,7 @@ namespace CME_Part_5_Menu.Tests
         [InlineData(@"C:\Data\Music", "folder", "Music")]
         [InlineData(@"D:\", "folder", "D")]
         [InlineData(@"C:\Docs\report.final.txt", "file", "report.final")]
+        [InlineData(@"C:\Tools\Makefile", "file", "Makefile")]
         public void NameExtractor(string path, string type, string name)
         {
             Assert.Equal(name, helpermethods.name_extractor(path, type));

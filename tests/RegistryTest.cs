@@ -61,8 +61,8 @@ namespace CME_Part_5_Menu.Tests
 
         /// <summary>
         /// Clicks Add and answers any message box it shows; returns the box's title, null when none
-        /// shows. The handler ends with Application.Exit, which with no loop running leaves a quit
-        /// on this thread's queue; DoEvents takes it, so the next modal loop does not end at once.
+        /// shows. Where the handler ends with Application.Exit, which with no loop running leaves a
+        /// quit on this thread's queue, DoEvents takes it, so the next modal loop does not end at once.
         /// </summary>
         protected static string Add(Form dialog, string answer = "OK")
         {

@@ -46,6 +46,9 @@ namespace CME_Part_5_Menu.Tests
         [Fact]
         public void NameUsedInTheSameLocation_WarnsAndWritesNothing_TheOtherLocationTakesIt()
         {
+            // Entries whose CLSID is not under HKCR are passed over.
+            registryIOLM.registry_key_writer(MyComputer + @"\{20D04FE0-3AEA-1069-A2D8-08002B30309D}");
+            registryIOLM.registry_key_writer(ControlPanel + @"\{20D04FE0-3AEA-1069-A2D8-08002B30309D}");
             Form dialog = Dialog("folder", "0");
             Fill(dialog, "data", folder);
             Assert.Null(Add(dialog));
@@ -56,26 +59,30 @@ namespace CME_Part_5_Menu.Tests
             Form controlPanel = Dialog("folder", "1");
             Fill(controlPanel, "data", folder);
             Assert.Null(Add(controlPanel));
-            Assert.Single(registryIOLM.get_subkeys(ControlPanel));
+            Assert.Equal(2, registryIOLM.get_subkeys(ControlPanel).Length);
             Assert.Equal("File shortcut already exist", Add(controlPanel));
             Assert.Equal(2, Items().Length);
         }
 
         [Fact]
-        public void FileWithoutIcon_TakesTheIconOfItsFileType_ButAnExeItsOwnPath()
+        public void FileWithoutIcon_TakesTheIconOfItsFileType_ButOtherwiseItsOwnPath()
         {
             registryIO.registry_value_writer(".txt", "txtfile", null);
             registryIO.registry_value_writer(@"txtfile\DefaultIcon", "notepad.exe,1", null);
             registryIO.registry_value_writer(".exe", "exefile", null);
             registryIO.registry_value_writer(@"exefile\DefaultIcon", "%1", null);
+            registryIO.registry_value_writer(".log", "logfile", null);
+            registryIO.registry_key_writer(@"logfile\DefaultIcon");
 
-            helpermethods.add_item("notes", NewFile("notes.txt"), "", "", "file", true, false);
-            helpermethods.add_item("app", NewFile("app.exe"), "", "", "file", true, false);
+            // The name of each item is its file's name.
+            foreach (string name in new[] { "notes.txt", "app.exe", "events.log", "Makefile" })
+                helpermethods.add_item(name, NewFile(name), "", "", "file", true, false);
 
+            Assert.Equal(4, Items().Length);
             foreach (string item in Items())
             {
-                object expected = Value(@"CLSID\" + item) as string == "notes" ? "notepad.exe,1" : folder + "/app.exe";
-                Assert.Equal(expected, Value(@"CLSID\" + item + @"\DefaultIcon"));
+                string name = (string)Value(@"CLSID\" + item);
+                Assert.Equal(name == "notes.txt" ? "notepad.exe,1" : folder + "/" + name, Value(@"CLSID\" + item + @"\DefaultIcon"));
             }
         }
 
@@ -91,11 +98,13 @@ namespace CME_Part_5_Menu.Tests
 
         [Theory]
         [InlineData("CLSID", true)]
+        [InlineData("clsid", true)]
         [InlineData("Missing", false)]
         [InlineData(@"CLSID\{A}", true)]
         [InlineData(@"CLSID\{B}", false)]
         [InlineData(@"Missing\{A}", false)]
         [InlineData(@"CLSID\{A}\DefaultIcon", true)]
+        [InlineData(@"clsid\{a}\defaulticon", true)]
         [InlineData(@"CLSID\{B}\DefaultIcon", false)]
         [InlineData(@"Missing\{A}\DefaultIcon", false)]
         public void RegistryExistCheck(string path, bool exists)
@@ -111,6 +120,7 @@ namespace CME_Part_5_Menu.Tests
             Assert.Null(registryIO.get_subkeys(@"CLSID\Missing"));
             Assert.Empty(registryIO.get_values(@"CLSID\Missing"));
             Assert.Null(registryIOLM.get_subkeys(@"SOFTWARE\Missing"));
+            Assert.Null(registryIOLM.get_subkeys(@"Missing\Key"));
             Assert.Empty(registryIOLM.get_values(@"SOFTWARE\Missing"));
         }
 
@@ -145,6 +155,7 @@ namespace CME_Part_5_Menu.Tests
             Assert.True(registryIOLM.registry_value_exist(@"SOFTWARE\Test", "Name"));
             Assert.Equal(new[] { "Sub" }, registryIOLM.get_subkeys(@"SOFTWARE\Test"));
             Assert.Equal(1, registryIOLM.subkey_count(@"SOFTWARE\Test"));
+            Assert.True(registryIOLM.registry_exist_check(@"software\test\sub"));
             Assert.True(registryIOLM.registry_key_delete(@"SOFTWARE\Test"));
             Assert.False(registryIOLM.registry_exist_check(@"SOFTWARE\Test"));
             Assert.Equal(0, registryIOLM.subkey_count(@"SOFTWARE\Test"));
