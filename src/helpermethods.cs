@@ -159,6 +159,8 @@ namespace CME_Part_5_Menu
                                 }
                             }
                         }
+                        // Control Panel names are checked whether or not the item also goes to My
+                        // Computer.
                         {
                             if (addToCP)
                             {
