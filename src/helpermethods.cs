@@ -339,20 +339,20 @@ namespace CME_Part_5_Menu
 
             string[] keyList = Registry.ClassesRoot.OpenSubKey("CLSID").GetSubKeyNames();
 
-            foreach (string subKeyvalue1 in keyList)
+            foreach (string subKeyName in keyList)
             {
                 //various keys like CLSID that we contain all classid must not be listed in menu
-                if (!subKeyvalue1.Contains("{FD4DF9E0-E3DE-11CE-BFCF-ABCD1DE"))
+                if (!subKeyName.Contains("{FD4DF9E0-E3DE-11CE-BFCF-ABCD1DE"))
                 {
                     continue;
                 }
 
 
-                RegistryKey subKey1 =
-                    Registry.ClassesRoot.OpenSubKey("CLSID\\" + subKeyvalue1);
+                RegistryKey subKey =
+                    Registry.ClassesRoot.OpenSubKey("CLSID\\" + subKeyName);
 
 
-                string itemName = subKey1.GetValue(null).ToString();
+                string itemName = subKey.GetValue(null).ToString();
 
                 listBox_mc_items.Items.Add(itemName);
             }
@@ -367,31 +367,31 @@ namespace CME_Part_5_Menu
         {
             string[] keyList = Registry.ClassesRoot.OpenSubKey("CLSID").GetSubKeyNames();
 
-            foreach (string subKeyvalue1 in keyList)
+            foreach (string subKeyName in keyList)
             {
                 //various keys like CLSID that we contain all classid must not be listed in menu
-                if (!subKeyvalue1.Contains("{FD4DF9E0-E3DE-11CE-BFCF-ABCD1DE"))
+                if (!subKeyName.Contains("{FD4DF9E0-E3DE-11CE-BFCF-ABCD1DE"))
                 {
                     continue;
                 }
 
-                RegistryKey subKey1 =
-                    Registry.ClassesRoot.OpenSubKey("CLSID\\" + subKeyvalue1);
+                RegistryKey subKey =
+                    Registry.ClassesRoot.OpenSubKey("CLSID\\" + subKeyName);
 
-                if (name == subKey1.GetValue(null).ToString())
+                if (name == subKey.GetValue(null).ToString())
                 {
                     // The CLSID tree goes first. Each NameSpace location is then checked on its
                     // own, because an item may be listed under either one.
-                    Registry.ClassesRoot.DeleteSubKeyTree("CLSID\\" + subKeyvalue1);
+                    Registry.ClassesRoot.DeleteSubKeyTree("CLSID\\" + subKeyName);
 
-                    if(registryIOLM.get_subkeys("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace").Contains(subKeyvalue1))
+                    if(registryIOLM.get_subkeys("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace").Contains(subKeyName))
                     {
-                        registryIOLM.registry_key_delete("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace\\" + subKeyvalue1);
+                        registryIOLM.registry_key_delete("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace\\" + subKeyName);
                     }
 
-                    if (registryIOLM.get_subkeys("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace").Contains(subKeyvalue1))
+                    if (registryIOLM.get_subkeys("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace").Contains(subKeyName))
                     {
-                        registryIOLM.registry_key_delete("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\" + subKeyvalue1);
+                        registryIOLM.registry_key_delete("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\" + subKeyName);
                     }
                 }
             }
