@@ -72,7 +72,7 @@ namespace CME_Part_5_Menu
         /// </summary>
         public static string generate_fileExtName(string fileExt)
         {
-            string fileExtname = fileExt;
+            string fileType = fileExt;
 
             if (fileExt.StartsWith("."))
             {
@@ -80,16 +80,16 @@ namespace CME_Part_5_Menu
                 if (key != null && key.GetValue(null) != null)
                 {
 
-                    fileExtname = key.GetValue(null).ToString();
+                    fileType = key.GetValue(null).ToString();
 
                 }
             }
             else
             {
-                fileExtname = fileExt;
+                fileType = fileExt;
             }
 
-            return fileExtname;
+            return fileType;
         }
 
 
@@ -211,18 +211,18 @@ namespace CME_Part_5_Menu
                             if (type == "file")
                             {
                                 //we need to check if it is exe file
-                                string fileExtName = extName_extractor(path);
+                                string fileExt = extName_extractor(path);
                                 // Stays empty for .exe files or types without DefaultIcon. The
                                 // target path itself then serves as the icon source.
                                 string defaultIconPath = "";
 
                                 //if it is not exe file, use the default icon of its file type
-                                if (fileExtName != ".exe")
+                                if (fileExt != ".exe")
                                 {
                                     // For example, ".txt" leads to HKCR\txtfile\DefaultIcon.
-                                    string fileExtname = generate_fileExtName(fileExtName);
+                                    string fileType = generate_fileExtName(fileExt);
 
-                                    RegistryKey iconKey = Registry.ClassesRoot.OpenSubKey(fileExtname + "\\DefaultIcon");
+                                    RegistryKey iconKey = Registry.ClassesRoot.OpenSubKey(fileType + "\\DefaultIcon");
                                     if (iconKey != null)
                                     {
                                         defaultIconPath = Convert.ToString(iconKey.GetValue(null));
@@ -297,9 +297,9 @@ namespace CME_Part_5_Menu
                         registryIO.registry_key_writer("CLSID\\" + random_guid + "\\ShellEx\\PropertySheetHandlers\\{FD4DF9E0-E3DE-11CE-BFCF-ABCD1DE12345}");
 
                         // Writes four zero bytes as a binary "Attribute" value.
-                        RegistryKey Attribute = Registry.ClassesRoot.CreateSubKey("CLSID\\" + random_guid + "\\ShellFolder");
-                        Attribute.SetValue("Attribute", new byte[] { 0x00, 0x00, 0x00, 0x00 });
-                        Attribute.Close();
+                        RegistryKey shellFolderKey = Registry.ClassesRoot.CreateSubKey("CLSID\\" + random_guid + "\\ShellFolder");
+                        shellFolderKey.SetValue("Attribute", new byte[] { 0x00, 0x00, 0x00, 0x00 });
+                        shellFolderKey.Close();
                         #endregion
 
 
