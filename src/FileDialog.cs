@@ -61,7 +61,7 @@ namespace CME_Part_5_Menu
             //check if specified file exists or not
             if (!File.Exists(textBoxPath.Text.Trim()))
             {
-                dialogResult = MessageBox.Show
+                MessageBox.Show
                     ("Specified file not found. Click the Browse button to select valid file or type valid file path.", 
                     "File not found", 
                     MessageBoxButtons.OK, 

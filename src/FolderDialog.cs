@@ -194,7 +194,7 @@ namespace CME_Part_5_Menu
             //check if specified path exists or not
             if (!Directory.Exists(textBoxPath.Text.Trim()))
             {
-                dialogResult = MessageBox.Show
+                MessageBox.Show
                     ("Specified folder not found. Click the Browse button to select valid folder or type valid folder path.",
                     "Folder not found",
                     MessageBoxButtons.OK,

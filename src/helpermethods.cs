@@ -113,7 +113,6 @@ namespace CME_Part_5_Menu
                 //now we will add base registry values
                 int random_number;
                 string random_guid;
-                arguments = arguments.Trim();
                 // Tries random suffixes until an unused CLSID is found. Next(10000, 99999) always
                 // yields five digits, so 48213 gives "{FD4DF9E0-E3DE-11CE-BFCF-ABCD1DE48213}" with
                 // a 12-character last group. The listing and delete methods find items by this
@@ -333,7 +332,7 @@ namespace CME_Part_5_Menu
         /// Lists the default names of all CLSIDs carrying the shared prefix, whether they sit under
         /// My Computer or Control Panel. Each such key must have a default value.
         /// </summary>
-        public static void listbox_mc_generator(System.Windows.Forms.ListBox listBox_mc_items)
+        public static void listbox_mc_generator(ListBox listBox_mc_items)
         {
             listBox_mc_items.Items.Clear();
 

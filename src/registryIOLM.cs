@@ -52,9 +52,7 @@ namespace CME_Part_5_Menu
             {
                 try
                 {
-                    RegistryKey key = Registry.LocalMachine.OpenSubKey(registryPath);
-                    object value = key.GetValue(valueToRead);
-                    return value;
+                    return Registry.LocalMachine.OpenSubKey(registryPath).GetValue(valueToRead);
                 }
                 catch 
                 {
@@ -99,8 +97,7 @@ namespace CME_Part_5_Menu
         {
             if (registry_exist_check(registryPath))
             {
-                string[] keyNames = Registry.LocalMachine.OpenSubKey(registryPath).GetSubKeyNames();
-                return keyNames;
+                return Registry.LocalMachine.OpenSubKey(registryPath).GetSubKeyNames();
             } else
                 return null;
 
@@ -125,7 +122,7 @@ namespace CME_Part_5_Menu
                 // Gets Registry
                 string reg_path = path.Substring(0, last_slash);
                 // Searches if it contains registry
-                string[] reg_sub_keys = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(reg_path).GetSubKeyNames();
+                string[] reg_sub_keys = Registry.LocalMachine.OpenSubKey(reg_path).GetSubKeyNames();
                 if (reg_sub_keys.Contains(reg_name, StringComparer.OrdinalIgnoreCase))
                 {
                     // Searches if it contains key
