@@ -23,7 +23,8 @@ namespace CME_Part_5_Menu
             // opens.
             if (args[2] == "file")
             {
-                // Only "0" means Add; any other value opens the dialog in Delete mode.
+                // Only "0" passes Add, which the dialog takes as My Computer; any other value
+                // passes Delete, which it takes as Control Panel. The dialog has no delete mode.
                 if (args[3] == "0")
                     Application.Run(new FileDialog((int)FileFolderCommandEnum.Add));
                 else
